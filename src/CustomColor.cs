@@ -54,11 +54,12 @@ namespace DrameTec.ColorPicker
                     try
                     {
                         tmpColor = tmpColor.Substring(1);
-                        // A six-digit value such as "FF0000" parses to 0x00FF0000, so the alpha
-                        // byte becomes zero. Text that fails to parse or overflows throws here,
-                        // leaving the raw input in _Value_ and the previous Color in place.
+                        // A six-digit value such as "FF0000" parses to 0x00FF0000 and is made
+                        // opaque; eight digits carry their own alpha. Text that fails to parse or
+                        // overflows throws here, leaving the raw input in _Value_ and the previous
+                        // Color in place.
                         uint iColor = uint.Parse(tmpColor, NumberStyles.HexNumber);
-                        _Value = Color.FromArgb((int)iColor);
+                        _Value = Color.FromArgb((int)(tmpColor.Length > 6 ? iColor : iColor | 0xFF000000));
                         // This stores the text without the leading '#' and then adds a single '#'
                         // back, so the case of the hex digits is kept as the caller typed it.
                         _Value_ = "#" + tmpColor;
@@ -66,14 +67,14 @@ namespace DrameTec.ColorPicker
                         Array knownColors = System.Enum.GetValues(typeof(KnownColor));
                         KnownColor[] kc = new KnownColor[knownColors.Length];
                         Array.Copy(knownColors, kc, knownColors.Length);
-                        // The first KnownColor whose RGB matches replaces the parsed Color, so it
-                        // carries a name and that colour's own alpha. Enum order decides which
-                        // colour wins when several names share one RGB value.
+                        // The first non-system KnownColor whose ARGB matches replaces the parsed
+                        // Color, so it carries a name. Enum order decides which colour wins when
+                        // several names share one ARGB value.
                         for (int i = 0; i < kc.Length; i++)
                         {
                             KnownColor name = kc[i];
                             Color n = Color.FromKnownColor(name);
-                            if (n.R == _Value.R && n.G == _Value.G && n.B == _Value.B)
+                            if (!n.IsSystemColor && n.ToArgb() == _Value.ToArgb())
                             {
                                 _Value = n;
                                 break;

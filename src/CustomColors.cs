@@ -98,7 +98,7 @@ namespace DrameTec.ColorPicker
                 // recognised.
                 if (PickerId != "")
                 {
-                    cc = ColorPicker.LocateControl(this.NamingContainer, PickerId);
+                    cc = ScriptManagerHelper.LocateControl(this.NamingContainer, PickerId);
                 }
                 else if (this.Parent.GetType().FullName == "DrameTec.ColorPicker.ColorPicker")
                 {
