@@ -205,7 +205,7 @@ namespace DrameTec.ColorPicker
             writer.Write("<div id=\"" + ClientID + "\" style=\"display:inline-block;position:relative\">");
             writer.Write("<input type=\"hidden\" name=\"" + UniqueID + "\" id=\"" + ClientID + "_value\" value=\"" + HttpUtility.HtmlAttributeEncode(Color) + "\" />");
             writer.Write("<button type=\"button\" id=\"" + ClientID + "_button\" style=\"width:24px;height:18px;background-color:" + HttpUtility.HtmlAttributeEncode(Color) + "\"></button>");
-            writer.Write("<div id=\"" + ClientID + "_palette\" style=\"display:none;position:absolute;z-index:1000;width:216px;padding:2px;background:#FFFFFF;border:1px solid #808080\">");
+            writer.Write("<div id=\"" + ClientID + "_palette\" style=\"display:none;position:absolute;z-index:1000;width:216px;padding:2px;line-height:0;background:#FFFFFF;border:1px solid #808080\">");
             string[] steps = { "00", "33", "66", "99", "CC", "FF" };
             foreach (string r in steps)
             {
