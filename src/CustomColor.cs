@@ -12,8 +12,8 @@ namespace DrameTec.ColorPicker
     /// </summary>
     public class CustomColor
     {
-        private Color _Value = Color.Black;
-        private string _Value_ = "";
+        private Color _DesignValue = Color.Black;
+        private string _Value = "";
         private string _Title = "";
 
 
@@ -22,14 +22,14 @@ namespace DrameTec.ColorPicker
         {
             get
             {
-                return _Value;
+                return _DesignValue;
             }
             set
             {
-                _Value = value;
+                _DesignValue = value;
                 // Only the RGB bytes are written, as two upper-case hex digits each, so alpha is
                 // dropped. For example, Color.FromArgb(255, 10, 200, 0) gives "#0AC800".
-                _Value_ = "#" + _Value.R.ToString("X2") + _Value.G.ToString("X2") + _Value.B.ToString("X2");
+                _Value = "#" + _DesignValue.R.ToString("X2") + _DesignValue.G.ToString("X2") + _DesignValue.B.ToString("X2");
             }
         }
         /// <summary>
@@ -40,12 +40,12 @@ namespace DrameTec.ColorPicker
         {
             get
             {
-                return _Value_;
+                return _Value;
             }
             set
             {
                 string tmpColor = value;
-                _Value_ = tmpColor;
+                _Value = tmpColor;
                 // Only strings that start with '#' are parsed, and anything else is stored as
                 // given without touching the Color. An empty string makes IndexOf return -1, so
                 // the CustomColor() constructor leaves the Color as Black and the text empty.
@@ -56,27 +56,24 @@ namespace DrameTec.ColorPicker
                         tmpColor = tmpColor.Substring(1);
                         // A six-digit value such as "FF0000" parses to 0x00FF0000 and is made
                         // opaque; eight digits carry their own alpha. Text that fails to parse or
-                        // overflows throws here, leaving the raw input in _Value_ and the previous
+                        // overflows throws here, leaving the raw input in _Value and the previous
                         // Color in place.
                         uint iColor = uint.Parse(tmpColor, NumberStyles.HexNumber);
-                        _Value = Color.FromArgb((int)(tmpColor.Length > 6 ? iColor : iColor | 0xFF000000));
+                        _DesignValue = Color.FromArgb((int)(tmpColor.Length > 6 ? iColor : iColor | 0xFF000000));
                         // This stores the text without the leading '#' and then adds a single '#'
                         // back, so the case of the hex digits is kept as the caller typed it.
-                        _Value_ = "#" + tmpColor;
+                        _Value = "#" + tmpColor;
                         //detect web colors
-                        Array knownColors = System.Enum.GetValues(typeof(KnownColor));
-                        KnownColor[] kc = new KnownColor[knownColors.Length];
-                        Array.Copy(knownColors, kc, knownColors.Length);
+                        KnownColor[] knownColors = (KnownColor[])Enum.GetValues(typeof(KnownColor));
                         // The first non-system KnownColor whose ARGB matches replaces the parsed
                         // Color, so it carries a name. Enum order decides which colour wins when
                         // several names share one ARGB value.
-                        for (int i = 0; i < kc.Length; i++)
+                        for (int i = 0; i < knownColors.Length; i++)
                         {
-                            KnownColor name = kc[i];
-                            Color n = Color.FromKnownColor(name);
-                            if (!n.IsSystemColor && n.ToArgb() == _Value.ToArgb())
+                            Color knownColor = Color.FromKnownColor(knownColors[i]);
+                            if (!knownColor.IsSystemColor && knownColor.ToArgb() == _DesignValue.ToArgb())
                             {
-                                _Value = n;
+                                _DesignValue = knownColor;
                                 break;
                             }
                         }
@@ -100,7 +97,7 @@ namespace DrameTec.ColorPicker
                 // construction shows the value instead.
                 if (_Title == "")
                 {
-                    return _Value_;
+                    return _Value;
                 }
                 return _Title;
             }
