@@ -66,22 +66,20 @@ namespace DrameTec.ColorPicker
         {
             try
             {
-                bool flag = false;
                 // With no HttpContext, the control is treated as being in the designer. Any
                 // exception during the check is treated the same way.
                 if (this.Context == null)
                 {
-                    flag = true;
+                    return true;
                 }
                 else if (this.Site != null)
                 {
-                    flag = this.Site.DesignMode;
+                    return this.Site.DesignMode;
                 }
                 else
                 {
-                    flag = false;
+                    return false;
                 }
-                return flag;
             }
             catch
             {
@@ -92,27 +90,27 @@ namespace DrameTec.ColorPicker
         {
             if (!Design())
             {
-                Control cc = null;
+                Control picker = null;
                 // An explicit PickerId takes priority. Otherwise, the direct parent is used only
                 // when its full type name matches exactly, so subclasses of ColorPicker are not
                 // recognised.
                 if (PickerId != "")
                 {
-                    cc = ScriptManagerHelper.LocateControl(this.NamingContainer, PickerId);
+                    picker = ScriptManagerHelper.LocateControl(this.NamingContainer, PickerId);
                 }
                 else if (this.Parent.GetType().FullName == "DrameTec.ColorPicker.ColorPicker")
                 {
-                    cc = this.Parent;
+                    picker = this.Parent;
                 }
 
-                if (cc != null && Collection.Count > 0)
+                if (picker != null && Collection.Count > 0)
                 {
                     // Items are appended on every PreRender and share the same CustomColor
                     // instances. Running PreRender twice, or using the same list for two pickers,
                     // adds the same instances more than once.
                     for (int i = 0; i < Collection.Count; i++)
                     {
-                        ((ColorPicker)cc).CustomColors.Add(Collection[i]);
+                        ((ColorPicker)picker).CustomColors.Add(Collection[i]);
                     }
                 }
             }
