@@ -8,10 +8,10 @@ namespace DrameTec.ColorPicker
     public class CustomColorsCollection : CollectionBase
     {
         /// <summary>Adds an object to the end of the CustomColorsCollection.</summary>
-        /// <param name="i">The CustomColor to be added to the end of the CustomColorsCollection.</param>
-        public int Add(CustomColor i)
+        /// <param name="color">The CustomColor to be added to the end of the CustomColorsCollection.</param>
+        public int Add(CustomColor color)
         {
-            return (List.Add(i));
+            return List.Add(color);
         }
 
         /// <summary>Removes an element from the CustomColorsCollection.</summary>
@@ -29,7 +29,7 @@ namespace DrameTec.ColorPicker
         {
             get 
             { 
-                return ((CustomColor)(List[index])); 
+                return (CustomColor)List[index]; 
             }
         }
     }
