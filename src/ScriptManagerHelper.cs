@@ -25,7 +25,7 @@ namespace DrameTec.ColorPicker
     /// </summary>
     internal class ScriptManagerHelper
     {
-        bool haveSM;
+        bool hasPage;
         Type smType;
         object AjaxSM;
         bool isAjax;
@@ -55,14 +55,14 @@ namespace DrameTec.ColorPicker
         public ScriptManagerHelper(Control control)
         {
             // The control is stored before the Page check so that a helper built without a page
-            // still has a control, while haveSM stays false and every registration call does
+            // still has a control, while hasPage stays false and every registration call does
             // nothing.
             this.control = control;
             if (control.Page == null)
             {
                 return;
             }
-            haveSM = true;
+            hasPage = true;
             // Find the first instance of ScriptManager that is found in the collection.
             // There can only be one ScriptManager on a page.  This mimics the internal
             // FindScriptManager(HttpContext) function of ScriptManager.
@@ -138,9 +138,9 @@ namespace DrameTec.ColorPicker
             }
             else
             {
-                // haveSM is true whenever the control had a Page, even when no ScriptManager was
-                // found, so this guard only skips pages that do not exist.
-                if (haveSM)
+                // This branch also serves pages without a ScriptManager; the guard only skips a
+                // control that has no page.
+                if (hasPage)
                     control.Page.ClientScript.RegisterClientScriptInclude(key, url);
             }
         }
@@ -166,7 +166,7 @@ namespace DrameTec.ColorPicker
             }
             else
             {
-                if (haveSM)
+                if (hasPage)
                     control.Page.ClientScript.RegisterClientScriptResource(control.GetType(), url);
             }
         }
@@ -200,7 +200,7 @@ namespace DrameTec.ColorPicker
             }
             else
             {
-                if (haveSM)
+                if (hasPage)
                     control.Page.ClientScript.RegisterStartupScript(control.GetType(), key, script, includeScriptTags);
             }
         }
@@ -243,7 +243,7 @@ namespace DrameTec.ColorPicker
             }
             else
             {
-                if (haveSM)
+                if (hasPage)
                     control.Page.ClientScript.RegisterClientScriptBlock(control.GetType(), key, script, includeScriptTags);
             }
         }
@@ -267,7 +267,7 @@ namespace DrameTec.ColorPicker
             }
             else
             {
-                if (haveSM)
+                if (hasPage)
                     control.Page.ClientScript.RegisterOnSubmitStatement(control.GetType(), key, script);
             }
         }
@@ -296,7 +296,7 @@ namespace DrameTec.ColorPicker
                 return false;
             }
             else
-                return haveSM && control.Page.ClientScript.IsClientScriptBlockRegistered(control.GetType(), key);
+                return hasPage && control.Page.ClientScript.IsClientScriptBlockRegistered(control.GetType(), key);
         }
         /// <summary>
         /// Determines whether a client-side script method has already been declared at the start of the 
@@ -311,7 +311,7 @@ namespace DrameTec.ColorPicker
                 return false;
             }
             else
-                return haveSM && control.Page.ClientScript.IsStartupScriptRegistered(control.GetType(), key);
+                return hasPage && control.Page.ClientScript.IsStartupScriptRegistered(control.GetType(), key);
         }
 
         /// <summary>
@@ -334,7 +334,7 @@ namespace DrameTec.ColorPicker
             }
             else
             {
-                if (haveSM)
+                if (hasPage)
                     control.Page.ClientScript.RegisterHiddenField(name, value);
             }
         }
