@@ -7,12 +7,12 @@ using global::System.Reflection;
 namespace DrameTec.ColorPicker
 {
     /// <summary>
-    /// Summary description for ScriptManagerHelperAJAXPage.
+    /// A class used internally by controls to hand their scripts to pages built on the AJAX page base.
     /// </summary>
     internal class ScriptManagerHelperAJAXPage
     {        
-        Type smType;
-        object AJAXSM;
+        Type pageType;
+        object ajaxPage;
         bool isAJAXPage;
         bool isCallback;
 
@@ -43,21 +43,21 @@ namespace DrameTec.ColorPicker
                 return;
             }
             //get the type of Control.Page
-            smType = control.Page.GetType();
+            pageType = control.Page.GetType();
 
             // This walks up the page's base types until it reaches System.Web.UI.Page. A page type
             // that does not derive from Page would run out of base types and fail with
             // NullReferenceException on the FullName read.
-            while (smType.FullName != "System.Web.UI.Page")
+            while (pageType.FullName != "System.Web.UI.Page")
             {
-                if (smType.FullName == "DrameTec.oboutAJAXPage")
+                if (pageType.FullName == "DrameTec.oboutAJAXPage")
                 {
                     isAJAXPage = true;
-                    AJAXSM = control.Page;
+                    ajaxPage = control.Page;
 
-                    // smType is reset to the runtime page type, so the methods called below are
+                    // pageType is reset to the runtime page type, so the methods called below are
                     // looked up on the most derived class.
-                    smType = AJAXSM.GetType();
+                    pageType = ajaxPage.GetType();
 
 
                     // Match all functions that are Public and Instance.  We don't care
@@ -68,14 +68,14 @@ namespace DrameTec.ColorPicker
                         BindingFlags.Public;
                     PropertyInfo myTypeProperty;
 
-                    myTypeProperty = smType.GetProperty("IsCallback", flags);
+                    myTypeProperty = pageType.GetProperty("IsCallback", flags);
                     try
                     {
                         if (myTypeProperty != null)
                         {
                             // Errors from the property getter are swallowed, and isCallback then
                             // stays false.
-                            isCallback = (bool)myTypeProperty.GetValue(AJAXSM, null);
+                            isCallback = (bool)myTypeProperty.GetValue(ajaxPage, null);
                         }
                     }
                     catch
@@ -84,7 +84,7 @@ namespace DrameTec.ColorPicker
                     }
                     break;
                 }
-                smType = smType.BaseType;
+                pageType = pageType.BaseType;
             }
         }
 
@@ -100,11 +100,11 @@ namespace DrameTec.ColorPicker
             {
                 // On pages that do not use the AJAX page base, this and the other Register methods
                 // do nothing.
-                smType.GetMethod("RegisterScript",
+                pageType.GetMethod("RegisterScript",
                     new Type[2] {
                         typeof(string),
                         typeof(string)                       
-                    }).Invoke(AJAXSM,
+                    }).Invoke(ajaxPage,
                     new object[2] { ScriptKey, modifiedScript });
             }
         }
@@ -112,11 +112,11 @@ namespace DrameTec.ColorPicker
         {
             if (IsAJAXPage)
             {
-                smType.GetMethod("RegisterScriptFile",
+                pageType.GetMethod("RegisterScriptFile",
                     new Type[2] {
                         typeof(string),
                         typeof(string)                       
-                    }).Invoke(AJAXSM,
+                    }).Invoke(ajaxPage,
                     new object[2] { ScriptFileKey, ScriptFilePath });
             }
         }
@@ -124,11 +124,11 @@ namespace DrameTec.ColorPicker
         {
             if (IsAJAXPage)
             {
-                smType.GetMethod("RegisterStyleFile",
+                pageType.GetMethod("RegisterStyleFile",
                     new Type[2] {
                         typeof(string),
                         typeof(string)                       
-                    }).Invoke(AJAXSM,
+                    }).Invoke(ajaxPage,
                     new object[2] { StyleFileKey, StyleFilePath });
             }
         }
