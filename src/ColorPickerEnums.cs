@@ -1,5 +1,6 @@
 namespace DrameTec.ColorPicker
 {
+	// The enum member names are lower-case and are kept exactly as they are.
 	public enum VerticalPositionType
 	{
 		top,
@@ -15,7 +16,7 @@ namespace DrameTec.ColorPicker
 	}
 
     /// <summary>
-    /// The enum member names are lower-case and are kept exactly as they are.
+    /// Represents the method that handles the ColorPostBack event of a ColorPicker.
     /// </summary>
     public delegate void ColorPostBackEventHandler(object sender, ColorPostBackEventArgs e);
 }
